@@ -1,0 +1,35 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class FinishPoint : MonoBehaviour
+{
+	public void OnTriggerEnter(Collider other)
+	{
+		if (other.gameObject.CompareTag("Opponent") && !RaceManager.ins.IsCompleted)
+		{
+			RaceManager.ins.IsCompleted = true;
+		}
+		else if (other.gameObject.CompareTag("Player") && !RaceManager.ins.IsCompleted)
+		{
+			RaceManager.ins.CountCheckpoints++;
+			GamePlay.ins.txtCountCheckpoints.text = RaceManager.ins.CountCheckpoints.ToString();
+			gameObject.SetActive(false);
+			// Marks the race decided even when the count is still short, so any later player
+			// crossing takes the loss branch.
+			RaceManager.ins.IsCompleted = true;
+			if (RaceManager.ins.CountCheckpoints >= RaceManager.ins.totalCheckpoints)
+			{
+				RaceManager.ins.RaceWin();
+			}
+		}
+		else if (other.gameObject.CompareTag("Player") && RaceManager.ins.IsCompleted)
+		{
+			// Reached only after a rival or earlier crossing decided the race; the count still
+			// rises before the loss.
+			RaceManager.ins.CountCheckpoints++;
+			GamePlay.ins.txtCountCheckpoints.text = RaceManager.ins.CountCheckpoints.ToString();
+			gameObject.SetActive(false);
+			RaceManager.ins.RaceLost();
+		}
+	}
+}
