@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Audio;
 using Sirenix.OdinInspector;
-using console;
 using UnityEngine.Events;
 
 /// <summary>

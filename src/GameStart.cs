@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Audio;
-using console;
 
 /// <summary>
 /// Main menu: opens modes through the loading scene, sells the snow scene for coins, pays a bonus

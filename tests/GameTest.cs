@@ -1,0 +1,32 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a fresh engine, the start's own registration, and the console's commands.
+/// </summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        Host.Out = null;
+    }
+
+    /// <summary>Boots as the start does, with PlayerPrefs in memory (or in the file given).</summary>
+    protected static void Start(string scene, string prefsFile = null) => Startup.Boot(prefsFile, scene);
+
+    protected static void Run(params string[] lines)
+    {
+        foreach (var line in lines) Commands.Run(line);
+    }
+
+    protected static T Get<T>(string objectName = null) where T : Component
+    {
+        foreach (var g in Host.AllObjects)
+            if ((objectName == null || g.name == objectName) && g.GetComponent<T>() != null) return g.GetComponent<T>();
+        throw new InvalidOperationException("no " + typeof(T).Name + " on " + objectName);
+    }
+}
