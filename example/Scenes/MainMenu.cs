@@ -4,5 +4,7 @@ public static partial class Scenes
 {
     static void MainMenu()
     {
+        MainCamera();
+        MenuEffects();
     }
 }
