@@ -62,6 +62,15 @@ public class KidCareSystem : MonoBehaviour
         ToysLeft.transform.GetChild(0).gameObject.SetActive(false);
         MilkLeft.transform.GetChild(0).gameObject.SetActive(false);
         UpdateStats();
+        // The care tutorial runs until nextStep saves "Care" as 1.
+        Tut = PlayerPrefs.GetInt("Care", 0) != 1;
+        if (Tut)
+        {
+            MainCanvas.SetActive(false);
+            GuidePnl.SetActive(true);
+            GuidePnl.GetComponentInChildren<Text>().text = instructions[0];
+            HandIcons[0].SetActive(true);
+        }
     }
     private void Update()
     {

@@ -79,6 +79,7 @@ namespace UnityEngine
         /// <summary>A trigger contact: OnTriggerEnter / OnTriggerEnter2D on each object's scripts with the other's collider.</summary>
         public static void Touch(GameObject a, GameObject b)
         {
+            StartPending();
             Contact(a, b);
             Contact(b, a);
         }
@@ -98,7 +99,15 @@ namespace UnityEngine
         public static void SendMouse(GameObject obj, string message)
         {
             if (!obj.activeInHierarchy) return;
+            StartPending();
             foreach (var mb in obj.components.OfType<MonoBehaviour>().ToList()) Engine.Send(mb, message);
+        }
+
+        /// <summary>Unity runs Start before any trigger or mouse event of a frame, so events before the first frame wait for it too.</summary>
+        static void StartPending()
+        {
+            foreach (var mb in Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
+                if (mb.live && !mb.started) { mb.started = true; Engine.Send(mb, "Start"); }
         }
 
         /// <summary>The object of that name: an active one first, else an inactive one.</summary>
