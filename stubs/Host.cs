@@ -104,11 +104,7 @@ namespace UnityEngine
         }
 
         /// <summary>Unity runs Start before any trigger or mouse event of a frame, so events before the first frame wait for it too.</summary>
-        static void StartPending()
-        {
-            foreach (var mb in Engine.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
-                if (mb.live && !mb.started) { mb.started = true; Engine.Send(mb, "Start"); }
-        }
+        static void StartPending() => Engine.StartPending();
 
         /// <summary>The object of that name: an active one first, else an inactive one.</summary>
         public static GameObject Find(string name) =>

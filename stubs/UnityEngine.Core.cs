@@ -377,14 +377,21 @@ namespace UnityEngine
             coroutines.Remove(r);
         }
 
+        /// <summary>Runs Start on live behaviours that have not started; returns the behaviours of active objects.</summary>
+        internal static List<MonoBehaviour> StartPending()
+        {
+            var all = AllObjects().Where(g => g.activeInHierarchy).SelectMany(Behaviours).ToList();
+            foreach (var mb in all.Where(m => m.live && !m.started).ToList())
+                if (mb.live && !mb.started) { mb.started = true; Send(mb, "Start"); }
+            return all;
+        }
+
         internal static void Step(float dt)
         {
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            var all = AllObjects().Where(g => g.activeInHierarchy).SelectMany(Behaviours).ToList();
-            foreach (var mb in all.Where(m => m.live && !m.started).ToList())
-                if (mb.live && !mb.started) { mb.started = true; Send(mb, "Start"); }
+            var all = StartPending();
             foreach (var mb in all) if (mb.live && mb.started) Send(mb, "Update");
             foreach (var a in nextFrame.ToList()) { nextFrame.Remove(a); a(); }
             foreach (var r in coroutines.ToList())
