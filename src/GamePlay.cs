@@ -458,8 +458,8 @@ public class GamePlay : MonoBehaviour
             myTimer -= Time.deltaTime;
             // Example: myTimer 125.4 gives min "02" and sec "05".
             string min = Mathf.Floor(myTimer / 60).ToString("00");
-            // The seconds are formatted, not truncated, so 59.6 shows as "60".
-            string sec = (myTimer % 60).ToString("00");
+            // The seconds are floored like the minutes, so 59.6 shows as "59".
+            string sec = Mathf.Floor(myTimer % 60).ToString("00");
             txtTime.text = min + ":" + sec;
         }
     }
@@ -722,6 +722,7 @@ public class GamePlay : MonoBehaviour
                
 
         }
+        lastRot = Quaternion.Euler(lastRot.x, lastRot.y, lastRot.z);
     }
 
     public IEnumerator ILevelUp(float time)
@@ -738,7 +739,8 @@ public class GamePlay : MonoBehaviour
         GlobalValue.TotalCoins += earn;
         txt_LvlUp.text = earn.ToString();
         // Every third quest index, except 0, shows the rate panel instead of the normal level-up.
-        // The coins are awarded here and again in ILevelUpRate when that panel closes.
+        // The coins are awarded and shown only here; ILevelUpRate shows the level-up when that
+        // panel closes.
         if ((_questNo % 3 == 0) && _questNo != 0)
         {
             pnlMain.SetActive(false);
@@ -767,9 +769,6 @@ public class GamePlay : MonoBehaviour
     }
     public IEnumerator ILevelUpRate()
     {
-        int earn = _questScore + Random.Range(250, 350);
-        GlobalValue.TotalCoins += earn;
-        txt_LvlUp.text = earn.ToString();
         yield return new WaitForSeconds(0.5f);
         EventLevelUp.Invoke();
     }
@@ -885,8 +884,8 @@ public class GamePlay : MonoBehaviour
             _questNo = 0;
             print(_questNo);
         }
-        // Any scene that is neither Jungle nor Farm writes to SnowQuest, including the Free scene,
-        // whose index Awake reads from "FreeMode".
+        // Any scene that is neither Jungle nor Farm writes to SnowQuest, except the Free scene,
+        // which writes "FreeMode", where Awake reads its index.
         string activeSceneName = SceneManager.GetActiveScene().name;
         if (activeSceneName.Contains("Jungle"))
         {
@@ -899,7 +898,7 @@ public class GamePlay : MonoBehaviour
         }
         else
         {
-            PlayerPrefs.SetInt("SnowQuest", _questNo);
+            PlayerPrefs.SetInt(activeSceneName.Contains("Free") ? "FreeMode" : "SnowQuest", _questNo);
         }
 
         SceneManager.LoadScene("Loading");
@@ -1120,11 +1119,11 @@ public class GamePlay : MonoBehaviour
         float posX = player.transform.position.x;
         float posY = player.transform.position.y;
         float posZ = player.transform.position.z;
-        // These are the raw quaternion components, and w is not stored. GetLastPos writes them
-        // back into lastRot's components.
-        float rotX = player.transform.rotation.x;
-        float rotY = player.transform.rotation.y;
-        float rotZ = player.transform.rotation.z;
+        // These are the Euler angles in degrees, as GetLastPos's defaults are. GetLastPos turns
+        // them back into a rotation.
+        float rotX = player.transform.eulerAngles.x;
+        float rotY = player.transform.eulerAngles.y;
+        float rotZ = player.transform.eulerAngles.z;
 
 
         string activeSceneName = SceneManager.GetActiveScene().name;

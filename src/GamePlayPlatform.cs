@@ -102,9 +102,8 @@ public class GamePlayPlatform : MonoBehaviour
         {
             myTimer -= Time.deltaTime;
             string minutes = Mathf.Floor(myTimer / 60).ToString("00");
-            // The modulo keeps a fraction, so "00" rounds it: 59.6 seconds shows as "60" beside
-            // the floored minutes.
-            string seconds = (myTimer % 60).ToString("00");
+            // The seconds are floored like the minutes, so 59.6 seconds shows as "59".
+            string seconds = Mathf.Floor(myTimer % 60).ToString("00");
             txtTime.text = minutes + ":" + seconds;
         }
     }
