@@ -14,17 +14,16 @@ public class FinishPoint : MonoBehaviour
 			RaceManager.ins.CountCheckpoints++;
 			GamePlay.ins.txtCountCheckpoints.text = RaceManager.ins.CountCheckpoints.ToString();
 			gameObject.SetActive(false);
-			// Marks the race decided even when the count is still short, so any later player
-			// crossing takes the loss branch.
-			RaceManager.ins.IsCompleted = true;
+			// The race is decided only when the player's count reaches the total.
 			if (RaceManager.ins.CountCheckpoints >= RaceManager.ins.totalCheckpoints)
 			{
+				RaceManager.ins.IsCompleted = true;
 				RaceManager.ins.RaceWin();
 			}
 		}
 		else if (other.gameObject.CompareTag("Player") && RaceManager.ins.IsCompleted)
 		{
-			// Reached only after a rival or earlier crossing decided the race; the count still
+			// Reached only after a rival decided the race; the count still
 			// rises before the loss.
 			RaceManager.ins.CountCheckpoints++;
 			GamePlay.ins.txtCountCheckpoints.text = RaceManager.ins.CountCheckpoints.ToString();

@@ -154,7 +154,34 @@ public static partial class Scenes
             var camp = Obj("HuntersCamp");
             camp.transform.position = new Vector3(370, 2.65f, 880);
             var den = Obj("Den", null, false);
-            den.transform.position = start + new Vector3(0, 0, 25);
+            den.transform.position = start + new Vector3(-25, 0, 0);
+            var race = Obj("Race", null, false);
+            var rm = race.AddComponent<RaceManager>();
+            rm.WaypointHolder = Obj("WaypointHolder", race.transform);
+            for (int i = 1; i <= 3; i++)
+            {
+                var point = Obj("Checkpoint" + i, rm.WaypointHolder.transform);
+                point.transform.position = start + new Vector3(0, 0, 30 * i);
+                point.AddComponent<MWayPoint>();
+                point.AddComponent<FinishPoint>();
+                point.AddComponent<BoxCollider>().isTrigger = true;
+            }
+            rm.startCheckPoint = rm.WaypointHolder.transform.GetChild(0);
+            rm.EndPoint = Obj("RaceEnd", race.transform).transform;
+            rm.EndPoint.position = start + new Vector3(10, 0, 100);
+            rm.EndPoint.rotation = Quaternion.Euler(0, 270, 0);
+            var rival = Obj("Rival", race.transform);
+            rival.tag = "Opponent";
+            rival.transform.position = start + new Vector3(4, 0, 0);
+            rival.AddComponent<BoxCollider>();
+            var rivalAI = rival.AddComponent<AnimalAIControl>();
+            rm.animalAI = new[] { rivalAI };
+            rm.txtMsg = Label("txtRaceMsg", canvas, "", false);
+            var gate = Obj("RaceGate", null, false);
+            rm.eventRace = On(() => gate.SetActive(true));
+            rm.eventRaceStart = On(() => gate.SetActive(false));
+            rm.eventRaceWin = On(() => rivalAI.enabled = false);
+            rm.eventRaceLose = On(() => rivalAI.enabled = false);
             gp.quests = new[]
             {
                 new Quest { name = "Escape", _questType = QuestType.Distance, dist = Distance.greater, distanceOf = player, distanceFrom = camp, distance = 40, haveMate = true,
@@ -163,7 +190,7 @@ public static partial class Scenes
                     instruction = "Your cub is hungry. Eat 3 times." },
                 new Quest { name = "Hurry", _questType = QuestType.Time, instruction = "Hunt what you can before the time runs out." },
                 new Quest { name = "Hunt", _questType = QuestType.Enemy, questEnemies = new[] { Hunt(EnemyId.Rabbit, 3), Hunt(EnemyId.Deer, 2) }, instruction = "Hunt 3 rabbits and 2 deer." },
-                new Quest { name = "Race", _questType = QuestType.Race, spawnEnemy = false, spawnFood = false, actionWait = 2, actionMessage = "You won the race!",
+                new Quest { name = "Race", _questType = QuestType.Race, item = race, spawnEnemy = false, spawnFood = false, actionWait = 2, actionMessage = "You won the race!",
                     instruction = "Race the leopard: cross every checkpoint first." },
                 new Quest { name = "Home", _questType = QuestType.Distance, dist = Distance.less, distanceOf = player, distanceFrom = den, distance = 5, item = den, startPos = true,
                     haveCub = true, spawnEnemy = false, spawnFood = false, hasAction = true, actionWait = 3, actionMessage = "Your family is safe in the den.",
