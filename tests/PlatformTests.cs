@@ -84,8 +84,9 @@ public class PlatformTests : GameTest
 
         Run("click GamePlayPlatform.Restart", "wait 0.1");
         Assert.False(Active("pnlGameOver"));
-        Run("wait 100");
-        Assert.Equal("00:00", Text("txtTime"));
+        var shown = Enumerable.Range(0, 5000).Select(i => { Host.Step(); return Text("txtTime"); }).ToList();
+        Assert.DoesNotContain(shown, t => t.EndsWith(":60"));
+        Assert.Equal("00:00", shown.Last());
         Assert.InRange(GlobalValue.TotalCoins - score, 30, 49);
         Assert.Equal(1, Played("LevelFail"));
         Assert.True(Active("pnlGameOver"));
