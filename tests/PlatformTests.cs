@@ -82,9 +82,11 @@ public class PlatformTests : GameTest
         Assert.Equal(score, GlobalValue.TotalCoins);
         Assert.True(Active("pnlGameOver"));
 
+        Random.InitState(2);
         Run("click GamePlayPlatform.Restart", "wait 0.1");
         Assert.False(Active("pnlGameOver"));
         var shown = Enumerable.Range(0, 5000).Select(i => { Host.Step(); return Text("txtTime"); }).ToList();
+        Assert.StartsWith("01:", shown[0]);
         Assert.DoesNotContain(shown, t => t.EndsWith(":60"));
         Assert.Equal("00:00", shown.Last());
         Assert.InRange(GlobalValue.TotalCoins - score, 30, 49);
