@@ -755,9 +755,9 @@ public class GamePlay : MonoBehaviour
     }
     public IEnumerator ILevelFailed(float time)
     {
-        // The game keeps running for half a second before it stops, so the failure moment stays
+        // The game keeps running for the given time before it stops, so the failure moment stays
         // visible.
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(time);
         IsGameStop = true;
         GameObject.Find("Music").GetComponent<AudioSource>().Stop();
         GlobalAudioPlayer.audioPlayer.playSFX("LevelFail");

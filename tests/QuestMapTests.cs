@@ -107,7 +107,7 @@ public class QuestMapTests : GameTest
     {
         Boot("Jungle", 2);
         Run("click GamePlay.Ok");
-        var shown = Enumerable.Range(0, 6200).Select(i => { Host.Step(); return Text("txtTime"); }).ToList();
+        var shown = Enumerable.Range(0, 6300).Select(i => { Host.Step(); return Text("txtTime"); }).ToList();
         Assert.StartsWith("01:", shown[0]);
         Assert.DoesNotContain(shown, t => t.EndsWith(":60"));
         Assert.Equal("00:00", shown.Last());

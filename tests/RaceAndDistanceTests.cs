@@ -71,7 +71,9 @@ public class RaceAndDistanceTests : GameTest
         Play(4);
         Run("wait 6.1", "touch Rival Checkpoint1", "touch Player Checkpoint1");
         Assert.True(Exists("LoseParticles(Clone)"));
-        Run("wait 2.1");
+        Run("wait 11.4");
+        Assert.False(Active("pnlFailed"));
+        Run("wait 0.2");
         Assert.True(Active("pnlFailed") && !Active("pnlLevelUp"));
         Assert.InRange(GlobalValue.TotalCoins, 50, 74);
     }
