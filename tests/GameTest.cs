@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,6 +23,10 @@ public abstract class GameTest
     {
         foreach (var line in lines) Commands.Run(line);
     }
+
+    protected static bool Active(string name) => Host.Find(name).activeInHierarchy;
+
+    protected static string Text(string name) => Get<Text>(name).text;
 
     protected static T Get<T>(string objectName = null) where T : Component
     {

@@ -8,7 +8,6 @@ using Xunit;
 public class MainMenuTests : GameTest
 {
     static string Scene => SceneManager.GetActiveScene().name;
-    static bool Active(string name) => Host.Find(name).activeInHierarchy;
 
     [Fact]
     public void ModesOpenThroughTheLoadingScene()

@@ -6,8 +6,6 @@ using Xunit;
 
 public class PlatformTests : GameTest
 {
-    static bool Active(string name) => Host.Find(name).activeInHierarchy;
-    static string Text(string name) => Get<Text>(name).text;
     static int Played(string clip) => Get<AudioSource>("AudioPlayer").played.Count(p => p.clip == clip);
 
     [Fact]

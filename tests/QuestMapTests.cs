@@ -6,8 +6,6 @@ using Xunit;
 
 public class QuestMapTests : GameTest
 {
-    static string Text(string name) => Get<Text>(name).text;
-    static bool Active(string name) => Host.Find(name).activeInHierarchy;
     static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
     static Transform Player => Host.Find("Player").transform;
     static PlayerHealth Health => Get<PlayerHealth>("Player");

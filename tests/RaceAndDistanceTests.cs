@@ -5,8 +5,6 @@ using Xunit;
 
 public class RaceAndDistanceTests : GameTest
 {
-    static string Text(string name) => Get<Text>(name).text;
-    static bool Active(string name) => Host.Find(name).activeInHierarchy;
     static bool Exists(string name) => Host.Find(name) != null;
 
     static void Play(int quest)
