@@ -86,6 +86,7 @@ namespace UnityEngine
                 if (GetComponent(req.type) == null) AddComponent(req.type);
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            Engine.CreateSerializedEvents(c);
             components.Add(c);
             if (c is MonoBehaviour mb && !Engine.building && activeInHierarchy) Engine.Wake(mb);
             return c;
@@ -288,6 +289,17 @@ namespace UnityEngine
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); return null; }
         }
+
+        /// <summary>Like Unity's serializer, a new component's serialized UnityEvent fields are never null.</summary>
+        internal static void CreateSerializedEvents(Component c)
+        {
+            for (var t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && f.GetValue(c) == null && IsEvent(f.FieldType))
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
+        }
+        static bool IsEvent(Type t) =>
+            t != null && (t == typeof(Events.UnityEvent) || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Events.UnityEvent<>) || IsEvent(t.BaseType));
 
         internal static void Wake(MonoBehaviour mb)
         {

@@ -1,6 +1,5 @@
 using MalbersAnimations.Utilities;
 using UnityEngine;
-using UnityEngine.Events;
 
 public static partial class Scenes
 {
@@ -32,15 +31,9 @@ public static partial class Scenes
         gp.txtFailScore = Label("txtFailScore", pnlGameOver.transform);
         gp.CnvsRateUs = Obj("CnvsRateUs", canvas, false);
 
-        gp.EventGameStart = new UnityEvent();
-        gp.EventSpecialOffer = new UnityEvent();
-        gp.EventGamePause = new UnityEvent();
         gp.EventGamePause.AddListener(() => pnlPause.SetActive(true));
-        gp.EventGameResume = new UnityEvent();
         gp.EventGameResume.AddListener(() => pnlPause.SetActive(false));
-        gp.EventLevelUp = new UnityEvent();
         gp.EventLevelUp.AddListener(() => pnlLevelUp.SetActive(true));
-        gp.EventGameOver = new UnityEvent();
         gp.EventGameOver.AddListener(() => pnlGameOver.SetActive(true));
 
         var player = Obj("Player");

@@ -1,7 +1,6 @@
 using MalbersAnimations;
 using MalbersAnimations.Utilities;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using static GamePlay;
@@ -106,13 +105,11 @@ public static partial class Scenes
         gp.pnlLvlUpRate = Obj("pnlLvlUpRate", canvas, false);
         gp.pnlMsg = Obj("pnlMsg", canvas, false);
         gp.txt_Msg = Label("txt_Msg", gp.pnlMsg.transform);
-        gp.EventGameStart = On(() => { gp.pnlIns.SetActive(false); gp.pnlMain.SetActive(true); gp.Controls.SetActive(true); });
-        gp.EventGamePause = On(() => gp.pnlPause.SetActive(true));
-        gp.EventGameResume = On(() => gp.pnlPause.SetActive(false));
-        gp.EventLevelUp = On(() => gp.pnlLevelUp.SetActive(true));
-        gp.EventGameOver = On(() => gp.pnlFailed.SetActive(true));
-        gp.EventHideGUI = new UnityEvent();
-        gp.EventShowGUI = new UnityEvent();
+        gp.EventGameStart.AddListener(() => { gp.pnlIns.SetActive(false); gp.pnlMain.SetActive(true); gp.Controls.SetActive(true); });
+        gp.EventGamePause.AddListener(() => gp.pnlPause.SetActive(true));
+        gp.EventGameResume.AddListener(() => gp.pnlPause.SetActive(false));
+        gp.EventLevelUp.AddListener(() => gp.pnlLevelUp.SetActive(true));
+        gp.EventGameOver.AddListener(() => gp.pnlFailed.SetActive(true));
 
         gp.Pooled = Obj("Pooled");
         gp.ActionGO = Add<ActionControl>("ActionGO").gameObject;
@@ -141,12 +138,6 @@ public static partial class Scenes
             gp.enemies[i] = new Enemy { _enemyId = kinds[i], enemyObject = animal, _iconImg = new Sprite { name = kinds[i] + " icon" } };
         }
         MapEffects(gp.enemies[0].enemyObject);
-        UnityEvent On(UnityAction call)
-        {
-            var e = new UnityEvent();
-            e.AddListener(call);
-            return e;
-        }
 
         QuestEnemy Hunt(EnemyId id, int total) => new QuestEnemy { _id = id, _total = total };
         if (mapName == "Jungle")
@@ -178,10 +169,10 @@ public static partial class Scenes
             rm.animalAI = new[] { rivalAI };
             rm.txtMsg = Label("txtRaceMsg", canvas, "", false);
             var gate = Obj("RaceGate", null, false);
-            rm.eventRace = On(() => gate.SetActive(true));
-            rm.eventRaceStart = On(() => gate.SetActive(false));
-            rm.eventRaceWin = On(() => rivalAI.enabled = false);
-            rm.eventRaceLose = On(() => rivalAI.enabled = false);
+            rm.eventRace.AddListener(() => gate.SetActive(true));
+            rm.eventRaceStart.AddListener(() => gate.SetActive(false));
+            rm.eventRaceWin.AddListener(() => rivalAI.enabled = false);
+            rm.eventRaceLose.AddListener(() => rivalAI.enabled = false);
             gp.quests = new[]
             {
                 new Quest { name = "Escape", _questType = QuestType.Distance, dist = Distance.greater, distanceOf = player, distanceFrom = camp, distance = 40, haveMate = true,

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using Events = TutorialEventsHandler.Events;
 
@@ -66,17 +65,11 @@ public static partial class Scenes
     static TutorialManager.Tutorial TutorialStep(GameObject ui, GameObject mask, GameObject item, string ins, bool next = false, bool finish = false) =>
         new TutorialManager.Tutorial { UiElement = ui, UiMask = mask, itemToInteract = item, hasIns = ins != null, ins = ins, nxtBtn = next, finishBtn = finish };
 
-    /// <summary>A TutorialEventsHandler of that kind with every event set, as Unity deserializes them.</summary>
+    /// <summary>A TutorialEventsHandler of that kind.</summary>
     static TutorialEventsHandler TutorialHandler(GameObject on, Events kind)
     {
         var h = on.AddComponent<TutorialEventsHandler>();
         h.tutorialEvents = kind;
-        h.OnDrag = new UnityEvent();
-        h.EndDrag = new UnityEvent();
-        h.OnButtonPress = new UnityEvent();
-        h.OnKeyPress = new UnityEvent();
-        h.OnTrigger = new UnityEvent();
-        h.OnActionComplete = new UnityEvent();
         return h;
     }
 }
