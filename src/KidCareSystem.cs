@@ -324,8 +324,8 @@ public class KidCareSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets stock to 4 rather than adding, so 1 left becomes 4. Ids 0 to 3 are cake, bone, milk and
-    /// toy; any other id is only printed.
+    /// Sets stock to 4 rather than adding, so 1 left becomes 4, and clears the out-of-stock markers.
+    /// Ids 0 to 3 are cake, bone, milk and toy; any other id is only printed.
     /// </summary>
     public void GiveReward(int id)
     {
@@ -334,18 +334,22 @@ public class KidCareSystem : MonoBehaviour
             case 0:
                 PlayerPrefs.SetInt("Cake", 4);
                 UpdateStats();
+                SetBtns();
                 break;
             case 1:
                 PlayerPrefs.SetInt("Bone", 4);
                 UpdateStats();
+                SetBtns();
                 break;
             case 2:
                 PlayerPrefs.SetInt("Milk", 4);
                 UpdateStats();
+                SetBtns();
                 break;
             case 3:
                 PlayerPrefs.SetInt("Toy", 4);
                 UpdateStats();
+                SetBtns();
                 break;
             default:
                 print(id);

@@ -31,8 +31,9 @@ public class privacy : MonoBehaviour
 
     public void Agree()
     {
-        // Any value but 1 keeps the panel hidden from the next Start on.
+        // Hides the panel now; any value but 1 keeps it hidden from the next Start on.
         PlayerPrefs.SetInt("Policy", 2);
+        priv_Policy.SetActive(false);
     }
 
     public void Exit()

@@ -75,5 +75,6 @@ public class KidCareTests : GameTest
         Run("click KidCareSystem.watchVideoToGetItems 3");
         Assert.Equal("4", Care.ToysLeft.text);
         Assert.Equal(4, PlayerPrefs.GetInt("Toy"));
+        Assert.False(Care.ToysLeft.transform.GetChild(0).gameObject.activeSelf);
     }
 }

@@ -99,7 +99,9 @@ public class MainMenuTests : GameTest
         Assert.Equal(3, Host.OpenedUrls.Count);
         Assert.Contains("OpenURL " + Host.OpenedUrls[2], Host.Log);
         Assert.True(Active("priv_Policy"));
-        Run("click privacy.Agree", "load MainMenu", "wait 0.1");
+        Run("click privacy.Agree");
+        Assert.False(Active("priv_Policy"));
+        Run("load MainMenu", "wait 0.1");
         Assert.False(Active("priv_Policy"));
         Assert.False(Host.QuitRequested);
         Run("key Escape");
