@@ -47,7 +47,6 @@ namespace UnityEngine
         }
 
         public static void RegisterScene(string name, Action build) => SceneManager.scenes.Add((name, build));
-        public static bool HasScene(string name) => SceneManager.scenes.Any(s => s.name == name);
         public static void RegisterResource(string path, Object asset) => Resources.assets[path] = asset;
         /// <summary>Loads PlayerPrefs from the file and keeps every change in it.</summary>
         public static void UsePrefsFile(string path) => PlayerPrefs.Load(path);

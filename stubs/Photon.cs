@@ -1,5 +1,5 @@
 // Stand-in for Photon PUN (a game server, not rebuilt): the copies of one networked object live in this
-// process. An RPC runs its [PunRPC] method on every copy of the view (own included, or the others only), and
+// process. An RPC runs its [PunRPC] method on every copy of the view, own included, and
 // each frame the owner's OnPhotonSerializeView writes a stream that its remote copies read.
 using System;
 using System.Collections.Generic;
@@ -26,7 +26,6 @@ public class PhotonStream
 {
     readonly Queue<object> data = new Queue<object>();
     public bool isWriting { get; internal set; }
-    public bool isReading => !isWriting;
     public void SendNext(object obj) => data.Enqueue(obj);
     public object ReceiveNext() => data.Dequeue();
     internal PhotonStream CopyForReading() { var s = new PhotonStream(); foreach (var o in data) s.data.Enqueue(o); return s; }
@@ -43,10 +42,8 @@ public class PhotonView : UnityEngine.MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        bool others = target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered;
         foreach (var view in Copies(viewID).ToList())
         {
-            if (others && view == this) continue;
             foreach (var c in view.gameObject.GetComponents<UnityEngine.MonoBehaviour>())
             {
                 var m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -88,7 +85,6 @@ public static class PhotonNetwork
         foreach (var v in Host.AllObjects.SelectMany(g => g.GetComponents<PhotonView>()).Where(v => v.viewID == targetView.viewID))
             UnityEngine.Object.Destroy(v.gameObject);
     }
-    public static void Destroy(GameObject targetGo) => Destroy(targetGo.GetComponent<PhotonView>());
     public static bool Disconnect() { connected = false; Debug.Log("PhotonNetwork: disconnected"); return true; }
     public static bool Reconnect() { connected = true; reconnects++; Debug.Log("PhotonNetwork: reconnected"); return true; }
     internal static void Reset() { connected = true; reconnects = 0; }

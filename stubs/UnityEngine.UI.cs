@@ -12,7 +12,6 @@ namespace UnityEngine.UI
     {
         float fill = 1f;
         public Sprite sprite;
-        public Color color = Color.white;
         /// <summary>Clamped to 0..1, as Unity does.</summary>
         public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
     }

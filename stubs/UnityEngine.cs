@@ -21,7 +21,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Print(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => Host.Print("Warning: " + message);
         public static void LogError(object message) { Host.errors.Add(message?.ToString()); Host.Print("Error: " + message); }
         public static void LogException(Exception ex) => LogError(ex.GetType().Name + ": " + ex.Message + "\n" + ex.StackTrace);
     }
@@ -54,7 +53,6 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value);
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteAll() { values.Clear(); Save(); }
         static void Set(string key, object value) { values[key] = value; Save(); }
 
         /// <summary>Writes every key to the start's file, one "type key value" line each, when it names one.</summary>

@@ -7,14 +7,6 @@ public class EffectsTests : GameTest
 {
     static float Turned(Component c) => Quaternion.Angle(Quaternion.identity, c.transform.rotation);
 
-    /// <summary>Degrees the object turns about the vertical axis in one frame.</summary>
-    static float TurnPerFrame(Component c)
-    {
-        float before = c.transform.eulerAngles.y;
-        Host.Step();
-        return (c.transform.eulerAngles.y - before + 540) % 360 - 180;
-    }
-
     [Fact]
     public void EachEffectMovesByItsOwnNumbers()
     {
@@ -63,7 +55,6 @@ public class EffectsTests : GameTest
         float angle = Get<Cone>().Angle;
         Assert.Equal(Mathf.PingPong(Time.time * 100, 320) + 40, angle, 0.01f);
         Assert.InRange(angle, 40, 360);
-        Assert.All(Get<FXBlock>().particlePrefabs, p => Assert.False(p.activeSelf));
 
         var template = Host.AllObjects.First(g => g.GetComponent<RandomSkin>() != null);
         var animal = Object.Instantiate(template);

@@ -28,6 +28,14 @@ public abstract class GameTest
 
     protected static string Text(string name) => Get<Text>(name).text;
 
+    /// <summary>Degrees the object turns about the vertical axis in one frame.</summary>
+    protected static float TurnPerFrame(Component c)
+    {
+        float before = c.transform.eulerAngles.y;
+        Host.Step();
+        return (c.transform.eulerAngles.y - before + 540) % 360 - 180;
+    }
+
     protected static T Get<T>(string objectName = null) where T : Component
     {
         foreach (var g in Host.AllObjects)

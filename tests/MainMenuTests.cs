@@ -62,7 +62,11 @@ public class MainMenuTests : GameTest
     public void VideoPaysOnceAndAPendingRewardWaitsForTheNextAd()
     {
         Start("MainMenu");
-        Run("wait 5.1", "click GameStart.WatchVideo1", "wait 0.1");
+        Run("wait 4.9");
+        Assert.False(ConsoliAds.Instance.IsRewardedVideoAvailable(3));
+        Run("wait 0.2");
+        Assert.True(ConsoliAds.Instance.IsRewardedVideoAvailable(3));
+        Run("click GameStart.WatchVideo1", "wait 0.1");
         Assert.Equal(new[] { "rewarded 3" }, ConsoliAds.Instance.shown);
         Assert.Equal(500, GlobalValue.TotalCoins);
         Assert.Equal("500", Get<Text>("txtCoins").text);
@@ -134,7 +138,9 @@ public class MainMenuTests : GameTest
         Run("wait 0.1");
         Assert.False(Get<Button>("btnGetCoins").interactable);
         Assert.Contains("Ad: all ads hidden", Host.Log);
+        var oldButton = Host.Find("btnOpenPurchase");
         Run("click PurchaseItemIAP.ReloadScene", "wait 0.1");
+        Assert.NotSame(oldButton, Host.Find("btnOpenPurchase"));
         Assert.False(Active("btnOpenPurchase"));
         Assert.Empty(Host.Errors);
     }

@@ -23,10 +23,11 @@ public class PlatformTests : GameTest
         Assert.True(Active("Cap"));
         Assert.False(Active("NoHat"));
 
-        var camStart = Host.Find("LevelUpCam").transform.position;
         Run("touch Player EndPoint", "wait 1", "touch Player EndPoint");
         Assert.False(Active("Main Camera"));
         Assert.True(Active("LevelUpCam"));
+        var orbit = Get<RotateCameraAround>();
+        Assert.Equal(orbit.speed * Host.FrameTime, TurnPerFrame(orbit), 0.01f);
         Assert.Contains(Host.AllObjects, g => g.name.EndsWith("(Clone)"));
         Run("wait 9");
         int score = int.Parse(Text("txtLevelUpScore"));
@@ -35,8 +36,7 @@ public class PlatformTests : GameTest
         Assert.Equal(1, Played("LevelUp"));
         Assert.True(Active("pnlLevelUp"));
         Assert.False(Active("CnvsRateUs"));
-        Assert.False(Get<RotateCameraAround>().enabled);
-        Assert.NotEqual(camStart, Host.Find("LevelUpCam").transform.position);
+        Assert.False(orbit.enabled);
 
         Run("click GamePlayPlatform.NextLevel", "wait 0.1");
         Assert.Contains("Scene Loading loaded", Host.Log);

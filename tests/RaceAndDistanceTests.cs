@@ -31,6 +31,8 @@ public class RaceAndDistanceTests : GameTest
         Play(5);
         Assert.True(Active("PointingArrow"));
         Assert.Equal(270, Host.Find("Arrow").transform.eulerAngles.y, 1);
+        Run("move Player 281 2.65 800", "wait 0.1");
+        Assert.False(GamePlay.ins.IsComplete);
         Run("move Player 277 2.65 800", "wait 2.9");
         Assert.Equal("Your family is safe in the den.", Text("txt_Msg"));
         Assert.True(Active("pnlMsg") && !Active("pnlLevelUp"));
