@@ -18,12 +18,12 @@ public class DragDropScript : MonoBehaviour
     void Start()
     {
         KidCare = KidCareSystem.ins;
+        if (GetComponent<SpriteRenderer>())
+        {
+            OwnLayerOrder = GetComponent<SpriteRenderer>().sortingOrder;
+        }
         if(Draggable)
         {
-            if (GetComponent<SpriteRenderer>())
-            {
-                OwnLayerOrder = GetComponent<SpriteRenderer>().sortingOrder;
-            }
             if (!GetComponent<Rigidbody2D>())
             {
                 // A kinematic body without gravity lets trigger events fire without the item

@@ -1035,7 +1035,7 @@ public class GamePlay : MonoBehaviour
             {
                 if (quests[_questNo]._questType == QuestType.Enemy)
                 {
-                    for (int j = 0; j < enemies.Length; j++)
+                    for (int j = 0; j < enemies.Length && i < rand; j++)
                     {
                         // The bounds here are cumulative plus one per slot, so each quest animal
                         // type gets one more spawn than its target. Example: with totals 3 and 2,
@@ -1062,8 +1062,9 @@ public class GamePlay : MonoBehaviour
                         }
                     }
 
-                    // This uses i after the inner loop may have advanced it, so it relies on i
-                    // still being below rand.
+                    // The inner loop may have advanced i up to rand, where no spot is left for the
+                    // random animal.
+                    if (i >= rand) break;
                     GameObject enemyQrd = Instantiate((enemies[Random.Range(0, enemies.Length)].enemyObject), enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
                     enemyQrd.SetActive(true);
                 }

@@ -39,11 +39,11 @@ public class PlayerCustomizationOnline : Photon.MonoBehaviour
             actvMesh.Meshes[1].ChangeMesh(0);
         }
         LoadBlendShape();
-        photonView.RPC("Customize", PhotonTargets.AllBufferedViaServer, meshId, matId, glassesId, hatId);
+        photonView.RPC("Customize", PhotonTargets.AllBufferedViaServer, meshId, matId, glassesId, hatId, blendingValues);
     }
 
     [PunRPC]
-    void Customize(int meshId, int matId, int glassesId, int hatId)
+    void Customize(int meshId, int matId, int glassesId, int hatId, float[] shapes)
     {
         if (!photonView.isMine)
         {
@@ -65,11 +65,11 @@ public class PlayerCustomizationOnline : Photon.MonoBehaviour
                 actvMesh.Meshes[0].ChangeMesh(1);
                 actvMesh.Meshes[1].ChangeMesh(0);
             }
-            LoadBlendShape();
+            LoadBlendShape(shapes);
         }
     }
 
-    void LoadBlendShape()
+    void LoadBlendShape(float[] shapes = null)
     {
         blendingValues[0] = PlayerPrefs.GetFloat("Eye", defaultValues[0]);
         blendingValues[1] = PlayerPrefs.GetFloat("Face1", defaultValues[1]);
@@ -84,6 +84,8 @@ public class PlayerCustomizationOnline : Photon.MonoBehaviour
         blendingValues[10] = PlayerPrefs.GetFloat("LegsBackThin", defaultValues[10]);
         blendingValues[11] = PlayerPrefs.GetFloat("LegsFrontThick", defaultValues[11]);
         blendingValues[12] = PlayerPrefs.GetFloat("LegsBackThick", defaultValues[12]);
+        // A remote copy shows the owner's values, sent with Customize, not this device's saved ones.
+        if (shapes != null) shapes.CopyTo(blendingValues, 0);
 
         for (int j = 0; j < 3; j++)
         {

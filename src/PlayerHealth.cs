@@ -77,7 +77,8 @@ public class PlayerHealth : Photon.MonoBehaviour
                 {
                     if (isOnline)
                     {
-                      photonView.RPC("HealthRegenerate", PhotonTargets.AllViaServer);
+                      if (photonView.isMine)
+                        photonView.RPC("HealthRegenerate", PhotonTargets.AllViaServer);
                     }
                     else
                     {
@@ -150,7 +151,7 @@ public class PlayerHealth : Photon.MonoBehaviour
       {
         if(isOnline)
         {
-          photonView.RPC("PlayerDamage", PhotonTargets.AllViaServer, damageTaken);
+          photonView.RPC("PlayerDamage", PhotonTargets.All, damageTaken);
         }
         else
         {

@@ -91,7 +91,7 @@ public class TutorialManager : MonoBehaviour
             // Stops any tip still typing so two coroutines never write the same text at once.
             StopAllCoroutines();
             btnNext.SetActive(false);
-            if (tutorial[counter].UiElement)
+            if (tutorial[counter].UiMask)
             {
                 tutorial[counter].UiMask.SetActive(false);
             }
@@ -175,7 +175,7 @@ public class TutorialManager : MonoBehaviour
         // Steps already marked clear keep their mask and panel untouched.
         if (tutorial[lastInvoked].isClear) return;
         pnlIns.SetActive(false);
-        tutorial[lastInvoked].UiMask.SetActive(false);
+        if (tutorial[lastInvoked].UiMask) tutorial[lastInvoked].UiMask.SetActive(false);
     }
 
     public void TutorialActionComplete(int t)

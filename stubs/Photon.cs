@@ -1,6 +1,7 @@
 // Stand-in for Photon PUN (a game server, not rebuilt): the copies of one networked object live in this
-// process. An RPC runs its [PunRPC] method on every copy of the view, own included, and
-// each frame the owner's OnPhotonSerializeView writes a stream that its remote copies read.
+// process. An RPC runs its [PunRPC] method on every copy of the view, own included; sent via the server,
+// it arrives after the call has returned, in the frame's next-frame pass. Each frame the owner's
+// OnPhotonSerializeView writes a stream that its remote copies read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,6 +42,12 @@ public class PhotonView : UnityEngine.MonoBehaviour
         Host.AllObjects.SelectMany(g => g.GetComponents<PhotonView>()).Where(v => v.viewID == id);
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+    {
+        if (target.ToString().EndsWith("ViaServer")) Host.NextFrame(() => Deliver(methodName, parameters));
+        else Deliver(methodName, parameters);
+    }
+
+    void Deliver(string methodName, object[] parameters)
     {
         foreach (var view in Copies(viewID).ToList())
         {

@@ -46,9 +46,16 @@ public class KidCareTests : GameTest
     }
 
     [Fact]
-    public void MilkIsTakenOnlyOnTheToysZone()
+    public void MilkIsTakenOnlyOnTheToysZoneAndAFixedItemKeepsItsSortingOrder()
     {
         Start("KidCare");
+        Get<DragDropScript>("Cake").Draggable = false;
+        var cake = Get<SpriteRenderer>("Cake");
+        cake.sortingOrder = 1;
+        Run("mouse down Cake");
+        Assert.Equal(2, cake.sortingOrder);
+        Run("mouse up Cake");
+        Assert.Equal(1, cake.sortingOrder);
         Run("touch Milk ForFood", "wait 2");
         Assert.Equal("2", Care.MilkLeft.text);
         Assert.Equal(1f, Care.Thirst.fillAmount);

@@ -36,11 +36,11 @@ public class MultiplayerTests : GameTest
         Assert.InRange(Get<Image>("HealthFill").fillAmount, 0.7f, 0.74f);
 
         Run("wait 2");
-        Assert.InRange(me.currentHealth, 73, 80);
-        Assert.Equal(me.currentHealth, other.currentHealth);
+        Assert.Equal(73, me.currentHealth);
+        Assert.Equal(73, other.currentHealth);
         Assert.Equal(me.currentHealth / 100, Get<Image>("HealthFill").fillAmount, 3);
 
-        Run("click Player/PlayerHealth.Heal 50");
+        Run("click Player/PlayerHealth.Heal 50", "wait 0.02");
         Assert.Equal(100, me.currentHealth);
         Assert.Equal(100, other.currentHealth);
 
@@ -61,10 +61,16 @@ public class MultiplayerTests : GameTest
         Start("Multiplayer");
         Run("wait 0.1");
         var view = Get<PhotonView>("Player");
-        view.RPC("Customize", PhotonTargets.AllBufferedViaServer, 2, 1, 1, 1);
-        view.RPC("Customize", PhotonTargets.AllBufferedViaServer, -1, 1, 1, 1);
+        var shapes = new float[13];
+        shapes[3] = 25;
+        view.RPC("Customize", PhotonTargets.AllBufferedViaServer, 2, 1, 1, 1, shapes);
+        view.RPC("Customize", PhotonTargets.AllBufferedViaServer, -1, 1, 1, 1, shapes);
+        Run("wait 0.02");
         Assert.Equal("Fur0", Part("OtherPlayerBody0").sharedMaterial.name);
         Assert.True(Host.Find("OtherPlayerHat0").activeSelf && Host.Find("OtherPlayerGlasses0").activeSelf);
+        view.RPC("Customize", PhotonTargets.AllBufferedViaServer, 0, 1, 1, 1, shapes);
+        Run("wait 0.02");
+        Assert.Equal((25f, 0f), (Part("OtherPlayerHead").GetBlendShapeWeight(3), Part("PlayerHead").GetBlendShapeWeight(3)));
         Assert.Empty(Host.Errors);
 
         Run("click Player/PlayerHealth.maxHealth 120", "click Player/PlayerHealth.currentHealth 90");

@@ -63,6 +63,13 @@ public class QuestMapTests : GameTest
     {
         Boot("Jungle", 3);
         Assert.Equal("Rabbit icon 3 Deer icon 2", $"{Get<Image>("icon1").sprite} {Text("txtTotal1")} {Get<Image>("icon2").sprite} {Text("txtTotal2")}");
+        var hunt = GamePlay.ins.quests[3];
+        (hunt._Limit, hunt.Min, hunt.Max) = (true, 3, 4);
+        (int, int) Spawned() => (Tagged("Respawn").Length, Tagged("Respawn").Count(g => g.name == "Rabbit(Clone)"));
+        var before = Spawned();
+        Run("click GamePlay.SpawnEnemies");
+        Assert.Equal((before.Item1 + 3, before.Item2 + 3), Spawned());
+        Assert.Empty(Host.Errors);
         Run("click GamePlay.Ok", "click GamePlay.CountEnemy1 3", "wait 0.1");
         Assert.Equal("3", Text("txtCount1"));
         Assert.False(GamePlay.ins.IsComplete);

@@ -67,6 +67,7 @@ public class TutorialTests : GameTest
     public void ClearStepsAdvanceOnceAndTipsWithoutUiGoToTheGuide()
     {
         Start("Tutorial");
+        Get<TutorialManager>().tutorial[3].UiMask = null; // the attack step shows its button unmasked
         Run("wait 3.1", "click TutorialManager.Next", "axis Horizontal 1 0.1", "wait 0.02", "axis Horizontal 1 0.1", "wait 2");
         Assert.True(Active("btnRun"));
         Assert.False(Active("btnAttack"));
