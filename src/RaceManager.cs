@@ -1,9 +1,6 @@
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
-using Random = UnityEngine.Random;
 using UnityEngine.SceneManagement;
 using MalbersAnimations;
 using MalbersAnimations.Utilities;
