@@ -15,7 +15,7 @@ public class GamePlay : MonoBehaviour
     public static GamePlay ins;
 
     [Space(15)]
-    [HeaderAttribute("\t ==  Quest ==")]
+    [Header("\t ==  Quest ==")]
     [Space(15)]
     public bool setPrefs;
 
@@ -289,7 +289,7 @@ public class GamePlay : MonoBehaviour
 
                 txtTotal3.text = _totalEnemy3.ToString();
                 quest3 = QuestSetting(2);
-                icon3.sprite = enemies[QuestSetting(2)]._iconImg;
+                icon3.sprite = enemies[quest3]._iconImg;
                 item3.SetActive(true);
 
             }
@@ -780,9 +780,9 @@ public class GamePlay : MonoBehaviour
     {
         Message = s;
         txt_Ins.text = string.Empty;
-        foreach (char S1 in Message.ToCharArray())
+        foreach (char letter in Message)
         {
-            txt_Ins.text += S1;
+            txt_Ins.text += letter;
             yield return new WaitForSeconds(0.05f);
         }
 
@@ -936,11 +936,11 @@ public class GamePlay : MonoBehaviour
         GameObject music = GameObject.Find("Music");
         if (music)
         {
-            AudioSource ads = music.GetComponent<AudioSource>();
+            AudioSource musicSource = music.GetComponent<AudioSource>();
             AudioItem item = GlobalAudioPlayer.audioPlayer.AudioList[1];
             // The music volume is the audio item's base volume scaled by the slider. Example: base
             // 0.8 and slider 0.5 give 0.4.
-            ads.volume = item.volume * musicSlider.value;
+            musicSource.volume = item.volume * musicSlider.value;
         }
 
     }
@@ -999,7 +999,7 @@ public class GamePlay : MonoBehaviour
         int[] indexes = UniqueRandomNumbers(firstItem, rand);
         for (int i = 0; i < rand; i++)
         {
-            GameObject food = Instantiate(foodZones[(Random.Range(0, foodZones.Length))], foods[indexes[i]].position, foods[indexes[i]].rotation);
+            GameObject food = Instantiate(foodZones[Random.Range(0, foodZones.Length)], foods[indexes[i]].position, foods[indexes[i]].rotation);
             food.SetActive(true);
             food.transform.parent = Pooled.transform;
             if (quests[_questNo]._questType == QuestType.Food)
@@ -1021,8 +1021,8 @@ public class GamePlay : MonoBehaviour
                 // number of child spawn points minus the parent.
                 rand = Random.Range(minEnemy, enemy.Length);
             }
-            int values = 1;
-            int[] indexes = UniqueRandomNumbers(values, rand);
+            int firstItem = 1;
+            int[] indexes = UniqueRandomNumbers(firstItem, rand);
 
             print("limit : "+rand);
 
@@ -1042,21 +1042,21 @@ public class GamePlay : MonoBehaviour
                         // indexes 0..3 spawn the first type and indexes 4..6 spawn the second.
                         if (i < _totalEnemy1 + 1)
                         {
-                            GameObject enemyQ = Instantiate((enemies[quest1].enemyObject), enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
+                            GameObject enemyQ = Instantiate(enemies[quest1].enemyObject, enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
                             enemyQ.SetActive(true);
                             i++;
                         }
                         else
                         if (loopLength > 1 && i < _totalEnemy1 + _totalEnemy2 + 2)
                         {
-                            GameObject enemyQ = Instantiate((enemies[quest2].enemyObject), enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
+                            GameObject enemyQ = Instantiate(enemies[quest2].enemyObject, enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
                             enemyQ.SetActive(true);
                             i++;
                         }
                         else
                         if (loopLength > 2 && i < _totalEnemy1 + _totalEnemy2 + _totalEnemy3 + 3)
                         {
-                            GameObject enemyQ = Instantiate((enemies[quest3].enemyObject), enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
+                            GameObject enemyQ = Instantiate(enemies[quest3].enemyObject, enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
                             enemyQ.SetActive(true);
                             i++;
                         }
@@ -1065,12 +1065,12 @@ public class GamePlay : MonoBehaviour
                     // The inner loop may have advanced i up to rand, where no spot is left for the
                     // random animal.
                     if (i >= rand) break;
-                    GameObject enemyQrd = Instantiate((enemies[Random.Range(0, enemies.Length)].enemyObject), enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
+                    GameObject enemyQrd = Instantiate(enemies[Random.Range(0, enemies.Length)].enemyObject, enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
                     enemyQrd.SetActive(true);
                 }
                 else
                 {
-                    GameObject enemyQ = Instantiate((enemies[Random.Range(0, enemies.Length)].enemyObject), enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
+                    GameObject enemyQ = Instantiate(enemies[Random.Range(0, enemies.Length)].enemyObject, enemy[indexes[i]].position, enemy[indexes[i]].rotation, Pooled.transform);
                     enemyQ.SetActive(true);
                 }
 
