@@ -27,8 +27,8 @@ public class PlayerHealth : Photon.MonoBehaviour
     bool isDead = false;
     AudioSource _audioSource;
 
-    float timer = 0;
-    float timer2 = 0;
+    float healthTimer = 0;
+    float staminaTimer = 0;
     Animal animal;
 
     bool isOnline;
@@ -66,10 +66,10 @@ public class PlayerHealth : Photon.MonoBehaviour
 
     void Update()
     {
-        timer += Time.deltaTime * healthRegen;
-        timer2 += Time.deltaTime * staminaRegen;
+        healthTimer += Time.deltaTime * healthRegen;
+        staminaTimer += Time.deltaTime * staminaRegen;
 
-        if (timer >= 1f)
+        if (healthTimer >= 1f)
         {
             if (currentHealth < maxHealth)
             {
@@ -85,7 +85,7 @@ public class PlayerHealth : Photon.MonoBehaviour
                       HealthRegenerate();
                     }
 
-                    timer = 0;
+                    healthTimer = 0;
                 }
             }
         }
@@ -93,17 +93,16 @@ public class PlayerHealth : Photon.MonoBehaviour
         if (healthBar != null)
             healthBar.fillAmount = currentHealth / maxHealth;
 
-        if (timer2 >= 1f)
+        if (staminaTimer >= 1f)
         {
             if (currentStamina < maxStamina)
             {
                 if (!isDead)
                 {
-                    var runState = GetComponent<MalbersInput>().IsRunning;
-                    if (!runState)
+                    if (!GetComponent<MalbersInput>().IsRunning)
                     {
                         currentStamina += 1;
-                        timer2 = 0;
+                        staminaTimer = 0;
                     }
                 }   
             }
