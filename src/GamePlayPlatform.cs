@@ -37,7 +37,7 @@ public class GamePlayPlatform : MonoBehaviour
     [TabGroup("Tabs", "Panels")] public GameObject pnlMain, pnlControls, CnvsRateUs;
     [TabGroup("Tabs", "Sliders")] public Slider musicSlider, soundSlider;
     [TabGroup("Tabs", "Text")] public Text txtLevelUpScore, txtFailScore, txtCoins, txtTime;
-    [Sirenix.OdinInspector.FoldoutGroup("Arrays")] public GameObject[] levelUpParticles;
+    [FoldoutGroup("Arrays")] public GameObject[] levelUpParticles;
     public GameObject[] levelFailParticles;
     [FoldoutGroup("Arrays")] public Levels[] levels = new Levels[2];
 

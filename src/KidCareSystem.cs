@@ -165,7 +165,7 @@ public class KidCareSystem : MonoBehaviour
                 if (MilkCount <= 0 && !isDropped)
                 {
                     SetBtns();
-                    MilkLeft.transform.GetChild(0).gameObject.gameObject.SetActive(true);  
+                    MilkLeft.transform.GetChild(0).gameObject.SetActive(true);  
                 }
                 else
                 {

@@ -47,7 +47,7 @@ public class PlayerCustomizationOnline : Photon.MonoBehaviour
     {
         if (!photonView.isMine)
         {
-            if (meshId < 0 || meshId >= System.Linq.Enumerable.Count(matChanger.materialList))
+            if (meshId < 0 || meshId >= matChanger.materialList.Count)
             {
                 return;
             }
