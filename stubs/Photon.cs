@@ -38,7 +38,7 @@ public class PhotonView : UnityEngine.MonoBehaviour
     /// <summary>True on this client's own copy.</summary>
     public bool isMine;
 
-    static IEnumerable<PhotonView> Copies(int id) =>
+    internal static IEnumerable<PhotonView> Copies(int id) =>
         Host.AllObjects.SelectMany(g => g.GetComponents<PhotonView>()).Where(v => v.viewID == id);
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
@@ -89,8 +89,7 @@ public static class PhotonNetwork
     /// <summary>Destroys the networked object on every client, that is, every copy here.</summary>
     public static void Destroy(PhotonView targetView)
     {
-        foreach (var v in Host.AllObjects.SelectMany(g => g.GetComponents<PhotonView>()).Where(v => v.viewID == targetView.viewID))
-            UnityEngine.Object.Destroy(v.gameObject);
+        foreach (var v in PhotonView.Copies(targetView.viewID)) UnityEngine.Object.Destroy(v.gameObject);
     }
     public static bool Disconnect() { connected = false; Debug.Log("PhotonNetwork: disconnected"); return true; }
     public static bool Reconnect() { connected = true; reconnects++; Debug.Log("PhotonNetwork: reconnected"); return true; }

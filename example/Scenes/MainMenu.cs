@@ -11,8 +11,6 @@ public static partial class Scenes
 
         var gs = Add<GameStart>("GameStart");
         gs.levelToLoad = "Loading";
-        gs.snowScenePrice = 10000;
-        gs.watchVideoBonus = 500;
         gs.musicSlider = VolumeSlider("MusicSlider", canvas, gs.ChangeMusisVolume);
         gs.soundSlider = VolumeSlider("SoundSlider", canvas, gs.ChangeSoundVolume);
         gs.Scene1 = Add<Button>("Jungle", canvas).gameObject;
